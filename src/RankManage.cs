@@ -1,0 +1,42 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Networking;
+
+public class RankManage : MonoBehaviour
+{
+    public string[] ranks;
+    public LoopScrollRect scrollPlane;
+
+
+    public static IEnumerator loadPatch(string fn,System.Action<string> callback)
+    {
+        UnityWebRequest request = UnityWebRequest.Get(string.Format("203.0.113.6/{0}", fn));
+        yield return request.SendWebRequest();
+        byte[] data = request.downloadHandler.data;
+        // The callback runs once with the response body decoded as UTF-8.
+        callback(System.Text.Encoding.UTF8.GetString(data));
+    }
+    // Start is called before the first frame update
+    void Start()
+    {
+        StartCoroutine(loadPatch("newSanguoRank.txt",(string content)=> {
+            // Splitting on '\n' keeps any '\r', and a trailing newline adds an empty last row.
+            ranks = content.Split('\n');
+            RefillCells();
+        }));
+    }
+
+    public void RefillCells()
+    {
+        scrollPlane.totalCount = ranks.Length;
+        scrollPlane.RefillCells();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}
