@@ -14,8 +14,9 @@ public class AdsManang : MonoBehaviour
     void Start()
     {
         play_btn.onClick.AddListener(() => {
-            onAdsCallback();
+            cg();
         });
+        FindObjectOfType<YPAds>().onVideoClose.AddListener(cf);
 
     }
     //excel 前端有表 service有数据
@@ -42,8 +43,7 @@ public class AdsManang : MonoBehaviour
 
     void cg()
     {
-        // A value above nine is refused, so at most ten plays are counted. Nothing here resets the
-        // counter.
+        // A value above nine is refused, so at most ten plays a day; Core resets the counter daily.
         if (adsTimes > 9)
         {
             FindObjectOfType<DORVONIX.MSGManage>().show("请明天继续观看");
@@ -58,8 +58,7 @@ public class AdsManang : MonoBehaviour
         FindObjectOfType<YPAds>().onVideoComplete.RemoveAllListeners();
         FindObjectOfType<YPAds>().onVideoComplete.AddListener(onAdsCallback);
         FindObjectOfType<YPAds>().loadRewardedVideo();
-        // Disabled until onAdsCallback re-enables it. Closing the ad without a reward leaves it
-        // disabled.
+        // Disabled until the ad closes (cf) or rewards (onAdsCallback).
         play_btn.interactable = false;
         adsTimes++;
     }

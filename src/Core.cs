@@ -524,7 +524,7 @@ public class Core : MonoBehaviour
         }
     }
 
-    public void upgrade_zb(Bag bag, int pinzhi)
+    public void upgrade_zb(Bag bag, int pinzhi = 1)
     {
         this.removeBag(bag, 1);
         bag = Bag.create(bag.index);
@@ -666,7 +666,7 @@ public class Core : MonoBehaviour
         }
     }
     public bool isCurentSkill(Skill skill) => this.curentSkillIndex_1 == skill.index || this.curentSkillIndex_2 == skill.index;
-    public void setCurentSkillByPostion(int skillindex, int pos)
+    public void setCurentSkillByPostion(int skillindex, int pos = 0)
     {
         if (pos > 0 && skillindex > 0 && Excel.sheet4.instanse.datas[skillindex - 1].col_5 == 1)
         {

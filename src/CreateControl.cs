@@ -18,6 +18,8 @@ public class CreateControl : MonoBehaviour
     string _checkdata;
     public Button send_btn;
     public Button regist_btn;
+    public static string smtpHost = "smtp.qq.com";
+    public static int smtpPort = 25;
 
     private bool ismail(string eMail)
     {
@@ -72,7 +74,7 @@ public class CreateControl : MonoBehaviour
         mailObj.Body = string.Format("帐号注册验证码  {0}", _checkdata);
 
         //设置邮箱属性 邮箱服务器地址
-        SmtpClient sc = new SmtpClient("smtp.qq.com");
+        SmtpClient sc = new SmtpClient(smtpHost, smtpPort);
         sc.Credentials = new NetworkCredential("sender@mail.example", "SMTP_PASSWORD");
         //发送邮件
         sc.Send(mailObj);

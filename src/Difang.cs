@@ -62,7 +62,9 @@ public class Difang : MonoBehaviour {
 		if (states["妖术"] > 0) {
 			states ["妖术"] -= 1;
 			core.client.addBattleText (string.Format("{0}受到{1}妖术{2}影响无法行动",dfName, DORVONIX.AutoScale.blue_3, DORVONIX.AutoScale.colorEnd));
+			isattacking = false;
 			core.autoGuaji.attack ();
+			yield break;
 		}
 
 		int hurt = attack - core.defend;

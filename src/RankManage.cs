@@ -8,11 +8,12 @@ public class RankManage : MonoBehaviour
 {
     public string[] ranks;
     public LoopScrollRect scrollPlane;
+    public static string host = "203.0.113.6";
 
 
     public static IEnumerator loadPatch(string fn,System.Action<string> callback)
     {
-        UnityWebRequest request = UnityWebRequest.Get(string.Format("203.0.113.6/{0}", fn));
+        UnityWebRequest request = UnityWebRequest.Get(string.Format("{0}/{1}", host, fn));
         yield return request.SendWebRequest();
         byte[] data = request.downloadHandler.data;
         // The callback runs once with the response body decoded as UTF-8.

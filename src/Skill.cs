@@ -115,7 +115,7 @@ public class Skill  {
 	public int guWu
 	{
 		get{
-			if (index != 5) {
+			if (index != 6) {
 				return 0;
 			}
 			return growth (effect7s) / 100 * Core.instanse.tonglu_level + growth (effect8s);
@@ -127,7 +127,7 @@ public class Skill  {
 			if (index != 2) {
 				return 0;
 			}
-			return growth (effect7s) / 100 * Core.instanse.tonglu_level + growth (effect8s);
+			return growth (effect7s) / 100 * Core.instanse.zhili_level + growth (effect8s);
 		}
 	}
 	public int yaoshu

@@ -35,6 +35,7 @@ namespace DORVONIX
         [HideInInspector]
         public System.DateTime time = new System.DateTime(1970, 1, 1);
         public static bool isconnect;
+        public static string timeUrl = "203.0.113.10/time.txt";
         public bool debugMode;
 
         public bool isinited
@@ -83,7 +84,7 @@ namespace DORVONIX
 
         IEnumerator GetTime()
         {
-            UnityWebRequest webRequest = UnityWebRequest.Get("203.0.113.10/time.txt");
+            UnityWebRequest webRequest = UnityWebRequest.Get(timeUrl);
             yield return webRequest.SendWebRequest();
             if (webRequest.isHttpError || webRequest.isNetworkError)
             {

@@ -134,7 +134,7 @@ namespace DORVONIX
 
         public static string hanzi = @"[\u4e00-\u9fa5]+";
 
-        public static string get(string text, string pattern, int i)
+        public static string get(string text, string pattern, int i = 0)
         {
             // Returns an empty string when there is no match or no such group.
             return new Regex(pattern).Match(text).Groups[i].Value;

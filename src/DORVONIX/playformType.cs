@@ -1,0 +1,8 @@
+namespace DORVONIX
+{
+    public enum playformType
+    {
+        Android,
+        WebGL,
+    }
+}

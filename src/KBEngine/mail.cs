@@ -1,0 +1,8 @@
+namespace KBEngine
+{
+	public class mail
+	{
+		public string title = "";
+		public string content = "";
+	}
+}

@@ -1,0 +1,43 @@
+// Stand-in of the Unity engine (not Unity): UnityWebRequest, a real HTTP GET; its answer is there on the next frame.
+using System;
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace UnityEngine.Networking
+{
+    public class DownloadHandler
+    {
+        public byte[] data;
+        public string text => data == null ? null : System.Text.Encoding.UTF8.GetString(data);
+    }
+
+    public class UnityWebRequestAsyncOperation : AsyncOperation
+    {
+        internal Task task;
+        public override bool isDone => task.Wait(TimeSpan.FromSeconds(10)) || true;
+    }
+
+    public class UnityWebRequest
+    {
+        static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
+        public string url;
+        public DownloadHandler downloadHandler = new DownloadHandler();
+        public bool isNetworkError, isHttpError;
+        public string error;
+        public long responseCode;
+
+        public static UnityWebRequest Get(string uri) => new UnityWebRequest { url = uri.Contains("://") ? uri : "http://" + uri };
+
+        public UnityWebRequestAsyncOperation SendWebRequest() => new UnityWebRequestAsyncOperation { task = Task.Run(async () =>
+        {
+            try
+            {
+                var response = await client.GetAsync(url);
+                responseCode = (long)response.StatusCode;
+                downloadHandler.data = await response.Content.ReadAsByteArrayAsync();
+                if (!response.IsSuccessStatusCode) { isHttpError = true; error = "HTTP/1.1 " + responseCode + " " + response.ReasonPhrase; }
+            }
+            catch (Exception e) { isNetworkError = true; error = e.InnerException?.Message ?? e.Message; }
+        }) };
+    }
+}
