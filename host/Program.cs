@@ -115,14 +115,18 @@ public static class Host
         return found;
     }
 
-    /// <summary>The active texts under a path (everything when empty), each as "path: text".</summary>
+    /// <summary>The active texts under a path (everything when empty), each as "path: text", then input fields as "path = text".</summary>
     public static List<string> Show(string path = "")
     {
         var roots = path == "" ? Engine.Roots() : new List<GameObject> { Find(path) };
         var lines = new List<string>();
         foreach (var root in roots.Where(r => r != null && r.activeInHierarchy))
+        {
             foreach (var text in root.GetComponentsInChildren<Text>())
-                lines.Add(PathOf(text.gameObject) + ": " + text.text);
+                lines.Add(PathOf(text.gameObject) + ": " + text.text.Replace("\n", "\\n"));
+            foreach (var input in root.GetComponentsInChildren<InputField>())
+                lines.Add(PathOf(input.gameObject) + " = " + input.text);
+        }
         return lines;
     }
 

@@ -24,11 +24,11 @@ public class MsGBox : MonoBehaviour
     /// </summary>
     public void init(string content)
     {
+        gameObject.SetActive(true);
         content = Util.toLanuage(content);
         content_txt.text = content;
         ok_btn.GetComponentInChildren<Text>().text = Util.toLanuage("确定");
         content_txt.color = Color.black;
-        gameObject.SetActive(true);
     }
 
     // Update is called once per frame
