@@ -48,6 +48,12 @@ public static class Host
         webServer.Start();
         mailServer = new MailServer();
         mailServer.Start();
+        UseServers();
+    }
+
+    /// <summary>Points the game's fixed addresses at the running stand-ins.</summary>
+    public static void UseServers()
+    {
         Scenes.serverIp = "127.0.0.1";
         Scenes.serverPort = gameServer.Port;
         NetWorkTime.timeUrl = "127.0.0.1:" + webServer.Port + "/time.txt";

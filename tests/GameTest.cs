@@ -26,6 +26,7 @@ public abstract class GameTest : IDisposable
         }
         Engine.Reset();
         KBEngine.Event.clear();
+        Host.UseServers();
         PlayerPrefs.folder = Path.Combine(Path.GetTempPath(), "newSanguoTests", Guid.NewGuid().ToString("N"));
         Host.webServer.Clock = () => DateTimeOffset.UtcNow;
         UnityEngine.Random.InitState(7);
