@@ -4,7 +4,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using MimeKit;
 using netDumbster.smtp;
 
@@ -20,7 +22,8 @@ namespace StandIn
         }
 
         public int Port { get; private set; }
-        SimpleSmtpServer smtp;
+        TcpListener front;
+        List<SimpleSmtpServer> sessions = new List<SimpleSmtpServer>();
         List<Mail> received = new List<Mail>();
 
         // the mails received so far, oldest first
@@ -32,14 +35,64 @@ namespace StandIn
         // port 0: a free one
         public void Start(int port = 0)
         {
-            Port = port != 0 ? port : Ports.Free();
-            smtp = Configuration.Configure().WithAddress(IPAddress.Loopback).WithPort(Port).Build();
-            smtp.MessageReceived += onMessage;
+            front = new TcpListener(IPAddress.Loopback, port);
+            front.Start();
+            Port = ((IPEndPoint)front.LocalEndpoint).Port;
+            TcpListener l = front;
+            new Thread(() => accept(l)) { IsBackground = true }.Start();
         }
 
         public void Stop()
         {
-            smtp.Stop();
+            front.Stop();
+            lock (sessions)
+                foreach (SimpleSmtpServer smtp in sessions.ToArray())
+                    smtp.Stop();
+        }
+
+        // netDumbster serves one connection at a time, and an SmtpClient that is not disposed keeps its
+        // connection open after Send: so each connection gets a netDumbster of its own, relayed from Port
+        void accept(TcpListener l)
+        {
+            while (true)
+            {
+                TcpClient client;
+                try
+                {
+                    client = l.AcceptTcpClient();
+                }
+                catch (Exception)
+                {
+                    return;
+                }
+                SimpleSmtpServer smtp = Configuration.Configure().WithAddress(IPAddress.Loopback).WithPort(Ports.Free()).Build();
+                smtp.MessageReceived += onMessage;
+                lock (sessions)
+                    sessions.Add(smtp);
+                TcpClient back = new TcpClient();
+                back.Connect(IPAddress.Loopback, smtp.Configuration.Port);
+                relay(client, back, smtp);
+                relay(back, client, smtp);
+            }
+        }
+
+        void relay(TcpClient from, TcpClient to, SimpleSmtpServer smtp)
+        {
+            new Thread(() =>
+            {
+                try
+                {
+                    from.GetStream().CopyTo(to.GetStream());
+                }
+                catch (Exception)
+                {
+                }
+                from.Dispose();
+                to.Dispose();
+                lock (sessions)
+                    if (sessions.Remove(smtp))
+                        smtp.Stop();
+            }) { IsBackground = true }.Start();
         }
 
         void onMessage(object sender, MessageReceivedArgs e)
@@ -49,7 +102,7 @@ namespace StandIn
             {
                 To = string.Join(", ", e.Message.ToAddresses.Select(a => a.Address)),
                 Subject = m.Subject,
-                Body = m.TextBody,
+                Body = (m.TextBody ?? "").TrimEnd(),
             };
             lock (received)
                 received.Add(mail);
