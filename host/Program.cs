@@ -67,6 +67,7 @@ public static class Host
     {
         var parts = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
         if (parts.Length == 0) { Engine.Frame(); return true; }
+        Engine.StartPending();
         string verb = parts[0], path = parts.Length > 1 ? parts[1] : "";
         GameObject target = parts.Length > 1 ? Find(path) : null;
         switch (verb)

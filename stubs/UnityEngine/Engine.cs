@@ -62,12 +62,7 @@ namespace UnityEngine
             time += frameTime;
             Time.deltaTime = frameTime;
             Time.time = (float)time;
-            foreach (var mb in Behaviours().Where(b => !b.started).ToList())
-            {
-                if (!mb.isActiveAndEnabled || mb.destroyed) continue;
-                mb.started = true;
-                Call(mb, "Start");
-            }
+            StartPending();
             foreach (var mb in Behaviours().Where(b => b.started).ToList())
                 if (mb.isActiveAndEnabled && !mb.destroyed) Call(mb, "Update");
             foreach (var inv in invokes.Where(i => i.at <= time + 1e-6).ToList())
@@ -89,6 +84,17 @@ namespace UnityEngine
             }
             Coroutines.Step(true);
             PlayerPrefs.Flush();
+        }
+
+        /// <summary>Start for each active behaviour that has not started: before its first Update, and before any input reaches it.</summary>
+        public static void StartPending()
+        {
+            foreach (var mb in Behaviours().Where(b => !b.started).ToList())
+            {
+                if (!mb.isActiveAndEnabled || mb.destroyed) continue;
+                mb.started = true;
+                Call(mb, "Start");
+            }
         }
 
         /// <summary>Destroys every object, DontDestroyOnLoad ones included, and sets the clock back to zero.</summary>
