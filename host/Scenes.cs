@@ -52,8 +52,10 @@ public static class Scenes
         ui.local_txt.text = "位置：首页";
         Screens.Clear();
 
-        var switches = new[] { NewButton("autoGuaji_btn", null), NewButton("doubleSpeed_btn", null) };
+        // Start order: auto play's image switch reacts to a click before MainUI reads it, the boost's after.
+        var switches = new[] { NewButton("autoGuaji_btn", null), null };
         var main = New("MainUI", canvas);
+        switches[1] = NewButton("doubleSpeed_btn", null);
         main.gameObject.AddComponent<Client>();
         main.gameObject.AddComponent<AutoGuaji>();
         var mainUI = Screen<MainUI>("MainUI", canvas, 0, main);

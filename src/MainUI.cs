@@ -315,8 +315,8 @@ public class MainUI : MonoBehaviour
         }
         skll_2_cost_txt.text = Util.toLanuage(skll_2_cost_txt.text);
 
-        // Stage change, explore and rest are locked during battle. Attack and flee stay available.
-        upguanka_btn.interactable = !core.isInBattle;
+        // Stage change, explore and rest are locked during battle and auto play. Attack and flee stay available.
+        upguanka_btn.interactable = !core.isInBattle && !core.autoGuaji.isauto;
         downguanka_btn.interactable = upguanka_btn.interactable;
         tansuo_btn.interactable = upguanka_btn.interactable;
         xiuxi_btn.interactable = upguanka_btn.interactable;

@@ -97,10 +97,10 @@ public class Skill  {
 	{
 		get{
 			if (index == 1) {
-				return growth (effect7s) / 100 * Core.instanse.zhili_level + growth (effect8s);
+				return growth (effect7s) * Core.instanse.zhili_level / 100 + growth (effect8s);
 			}
 			if (index == 5) {
-				return growth (effect7s) / 100 * Core.instanse.wuli_level + growth (effect8s);
+				return growth (effect7s) * Core.instanse.wuli_level / 100 + growth (effect8s);
 			}
 			return 0;
 		}
@@ -110,7 +110,7 @@ public class Skill  {
 		if (index != 3) {
 			return 0;
 		}
-		return growth (effect7s) / 100 * hurt + growth (effect8s);
+		return growth (effect7s) * hurt / 100 + growth (effect8s);
 	}
 	public int guWu
 	{
@@ -118,7 +118,7 @@ public class Skill  {
 			if (index != 6) {
 				return 0;
 			}
-			return growth (effect7s) / 100 * Core.instanse.tonglu_level + growth (effect8s);
+			return growth (effect7s) * Core.instanse.tonglu_level / 100 + growth (effect8s);
 		}
 	}
 	public int liaoshang
@@ -127,7 +127,7 @@ public class Skill  {
 			if (index != 2) {
 				return 0;
 			}
-			return growth (effect7s) / 100 * Core.instanse.zhili_level + growth (effect8s);
+			return growth (effect7s) * Core.instanse.zhili_level / 100 + growth (effect8s);
 		}
 	}
 	public int yaoshu
