@@ -52,7 +52,10 @@ public static class Scenes
         ui.local_txt.text = "位置：首页";
         Screens.Clear();
 
-        // Start order: auto play's image switch reacts to a click before MainUI reads it, the boost's after.
+        var btns = Wire(New<MainBtns>("MainBtns", canvas));
+        var captions = new[] { (btns.main_btn, "首页"), (btns.bag_btn, "背包"), (btns.skill_btn, "学习"), (btns.shop_btn, "商店"), (btns.mission_btn, "任务"), (btns.system_btn, "系统") };
+        foreach (var (button, caption) in captions) button.GetComponent<Text>().text = caption;
+        // Start order: MainBtns listens to the language toggle before OnLanuage sets it; auto play's image switch reacts to a click before MainUI reads it, the boost's after.
         var switches = new[] { NewButton("autoGuaji_btn", null), null };
         var main = New("MainUI", canvas);
         switches[1] = NewButton("doubleSpeed_btn", null);
@@ -108,7 +111,6 @@ public static class Scenes
         List(New<RankManage>("RankManage", user.transform), "RankItem", typeof(RankItem));
         ui.uiItems = Screens.Values.Select(s => s.GetComponent<UIItem>()).ToList();
 
-        Wire(New<MainBtns>("MainBtns", canvas));
         var msg = New<MSGManage>("MSGManage", canvas);
         msg.preMSG = Message("preMSG");
         msg.preMSG2 = Message("preMSG2");

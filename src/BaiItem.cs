@@ -92,6 +92,7 @@ public class BaiItem : MonoBehaviour {
         s += ns[7] > 0 ? string.Format("防御%+{0} ", ns[7]) : "";
         desc1_txt.text = Util.toLanuage(s);
         num_txt.text = bag.num.ToString();
+        sale_btn.gameObject.SetActive(true);
         sale_btn.GetComponentInChildren<Text>().text = Util.toLanuage(string.Format("出售\n{0}", bag.price));
         int defid = PlayerPrefs.GetInt(Core.instanse.getKeyOfZBType(bag.type2), 0);
         use_btn.GetComponentInChildren<Text>().text = Util.toLanuage(defid == bag.id ? "卸下" : "装备");

@@ -96,10 +96,10 @@ public class Core : MonoBehaviour
             }
             if (FindObjectOfType<NetWorkTime>().time.Hour >= 5)
             {
-                if ((int)(NetWorkTime.toTimeSpan(FindObjectOfType<NetWorkTime>().time).TotalDays) > this.refesh_missions_date)
+                if ((int)(NetWorkTime.toTimeSpan(FindObjectOfType<NetWorkTime>().time.Date).TotalDays) > this.refesh_missions_date)
                 {
                     this.refesh_missions();
-                    this.refesh_missions_date = (int)(NetWorkTime.toTimeSpan(FindObjectOfType<NetWorkTime>().time).TotalDays);
+                    this.refesh_missions_date = (int)(NetWorkTime.toTimeSpan(FindObjectOfType<NetWorkTime>().time.Date).TotalDays);
                     PlayerPrefs.SetInt("adsTimes", (0));
                 }
             }

@@ -110,6 +110,7 @@ public class MissionItem : MonoBehaviour
             // clicked. Random.Range with ints excludes the upper bound, giving 3 to sheet5 Count.
             Core.instanse.missionCount++;
             Mission.reset(Core.instanse.missions[Core.instanse.missionCount-1],Random.Range(3,Excel.sheet5.instanse.datas.Count+1));
+            Mission.saveMissions(Core.instanse.missions);
             FindObjectOfType<MissionManage>().RefillCells();
             FindObjectOfType<MSGManage>().show("解锁成功");
         });

@@ -30,8 +30,8 @@ public class SkillItem : MonoBehaviour
                 use_btn.GetComponentInChildren<Text>().text = Core.instanse.getPostionBySkill(skill.index) == 1 ? "技能一" : "技能二";
             }
             use_btn.GetComponent<Image>().sprite = sprites[(Core.instanse.isCurentSkill(skill)) ? 0 : 1];
+            use_btn.GetComponentInChildren<Text>().text = Util.toLanuage(use_btn.GetComponentInChildren<Text>().text);
         }
-        use_btn.GetComponentInChildren<Text>().text = Util.toLanuage(use_btn.GetComponentInChildren<Text>().text);
         desc_init_txt.text = skill.desc;
         level_txt.text = string.Format("潜能级别：{0}", skill.level);
         up_btn.GetComponentInChildren<Text>().text = Util.toLanuage("升级");
