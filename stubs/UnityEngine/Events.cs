@@ -22,7 +22,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> persistent = new List<UnityAction>(), runtime = new List<UnityAction>();
         public void AddListener(UnityAction call) => runtime.Add(call);
-        public void RemoveListener(UnityAction call) => runtime.Remove(call);
         public void RemoveAllListeners() => runtime.Clear();
         /// <summary>A binding saved in the scene, as the editor makes it.</summary>
         public void AddPersistentListener(UnityAction call) => persistent.Add(call);
@@ -36,7 +35,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0>> persistent = new List<UnityAction<T0>>(), runtime = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) => runtime.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => runtime.Remove(call);
         public void RemoveAllListeners() => runtime.Clear();
         public void AddPersistentListener(UnityAction<T0> call) => persistent.Add(call);
         public void Invoke(T0 arg0)

@@ -24,7 +24,6 @@ namespace UnityEngine.Networking
         public DownloadHandler downloadHandler = new DownloadHandler();
         public bool isNetworkError, isHttpError;
         public string error;
-        public long responseCode;
 
         public static UnityWebRequest Get(string uri) => new UnityWebRequest { url = uri.Contains("://") ? uri : "http://" + uri };
 
@@ -33,9 +32,8 @@ namespace UnityEngine.Networking
             try
             {
                 var response = await client.GetAsync(url);
-                responseCode = (long)response.StatusCode;
                 downloadHandler.data = await response.Content.ReadAsByteArrayAsync();
-                if (!response.IsSuccessStatusCode) { isHttpError = true; error = "HTTP/1.1 " + responseCode + " " + response.ReasonPhrase; }
+                if (!response.IsSuccessStatusCode) { isHttpError = true; error = "HTTP/1.1 " + (int)response.StatusCode + " " + response.ReasonPhrase; }
             }
             catch (Exception e) { isNetworkError = true; error = e.InnerException?.Message ?? e.Message; }
         }) };

@@ -23,7 +23,6 @@ namespace UnityEngine
         public override string ToString() => name;
 
         public static void Destroy(Object obj) => Engine.Destroy(obj);
-        public static void Destroy(Object obj, float t) => Engine.Destroy(obj);
         public static void DestroyImmediate(Object obj) => Engine.Destroy(obj);
         public static void DontDestroyOnLoad(Object target)
         {
@@ -57,7 +56,6 @@ namespace UnityEngine
         bool _activeSelf = true;
         public Transform transform { get; }
 
-        public GameObject() : this("GameObject") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -140,7 +138,6 @@ namespace UnityEngine
             if (worldPositionStays) position = world;
             Engine.ActivationChanged(gameObject, before);
         }
-        public Transform Find(string n) => children.FirstOrDefault(c => c.name == n);
         public void SetAsFirstSibling()
         {
             _parent.children.Remove(this);
@@ -228,6 +225,4 @@ namespace UnityEngine
     public sealed class DisallowMultipleComponent : Attribute { }
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute { }
 }
