@@ -36,6 +36,7 @@ public abstract class GameTest : IDisposable
     {
         Engine.Reset();
         KBEngine.Event.clear();
+        if (Directory.Exists(PlayerPrefs.folder)) Directory.Delete(PlayerPrefs.folder, true);
     }
 
     protected static Core core => Core.instanse;
