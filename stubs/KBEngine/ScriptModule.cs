@@ -6,7 +6,6 @@ namespace KBEngine
 {
     public class ScriptModule
     {
-        public string name;
         public bool usePropertyDescrAlias;
         public bool useMethodDescrAlias;
         public Dictionary<UInt16, Property> idpropertys = new Dictionary<UInt16, Property>();
@@ -14,19 +13,16 @@ namespace KBEngine
 
         public ScriptModule(string modulename)
         {
-            name = modulename;
         }
     }
 
     public class Property
     {
-        public string name;
         public UInt16 properUtype;
         bool onBase;
 
         public Property(string name, UInt16 properUtype, bool onBase)
         {
-            this.name = name;
             this.properUtype = properUtype;
             this.onBase = onBase;
         }
@@ -39,12 +35,10 @@ namespace KBEngine
 
     public class Method
     {
-        public string name;
         public UInt16 methodUtype;
 
         public Method(string name, UInt16 methodUtype)
         {
-            this.name = name;
             this.methodUtype = methodUtype;
         }
     }

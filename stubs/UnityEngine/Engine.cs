@@ -11,7 +11,7 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        public static float frameTime = 0.05f;
+        const float frameTime = 0.05f;
         internal static List<GameObject> world = new List<GameObject>();
         internal static List<(MonoBehaviour owner, string method, double at)> invokes = new List<(MonoBehaviour, string, double)>();
         internal static bool building;

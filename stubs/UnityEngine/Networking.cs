@@ -14,7 +14,8 @@ namespace UnityEngine.Networking
     public class UnityWebRequestAsyncOperation : AsyncOperation
     {
         internal Task task;
-        public override bool isDone => task.Wait(TimeSpan.FromSeconds(10)) || true;
+        // the frame waits for the request, so its answer is there on the next frame
+        public override bool isDone { get { task.Wait(); return true; } }
     }
 
     public class UnityWebRequest

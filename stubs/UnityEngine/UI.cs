@@ -81,7 +81,7 @@ namespace UnityEngine.UI
 
     public class GridLayoutGroup : Behaviour
     {
-        public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
+        public enum Constraint { Flexible, FixedColumnCount }
         public Constraint constraint;
         public Vector2 cellSize = new Vector2(100, 100);
     }

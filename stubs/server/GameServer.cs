@@ -34,7 +34,6 @@ namespace StandIn
             public NetworkStream net;
             public Player player;
             public int eid;
-            public string game = "";
         }
 
         // names whose Account gets mode 1000, read at login
@@ -47,10 +46,10 @@ namespace StandIn
         List<Client> clients = new List<Client>();
         int lastEid;
 
-        // port 0: a free one
-        public void Start(int port = 0)
+        // on a free port
+        public void Start()
         {
-            listener = new TcpListener(IPAddress.Loopback, port);
+            listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             Port = ((IPEndPoint)listener.LocalEndpoint).Port;
             TcpListener l = listener;
@@ -191,7 +190,7 @@ namespace StandIn
             switch (method)
             {
                 case "setGameName":
-                    c.game = s.readString();
+                    s.readString();
                     break;
                 case "setNickName":
                     p.nickName = s.readUnicode();

@@ -32,10 +32,10 @@ namespace StandIn
             get { lock (received) return received.ToArray(); }
         }
 
-        // port 0: a free one
-        public void Start(int port = 0)
+        // on a free port
+        public void Start()
         {
-            front = new TcpListener(IPAddress.Loopback, port);
+            front = new TcpListener(IPAddress.Loopback, 0);
             front.Start();
             Port = ((IPEndPoint)front.LocalEndpoint).Port;
             TcpListener l = front;

@@ -12,13 +12,13 @@ namespace StandIn
         public int Port { get; private set; }
         // what /time.txt answers, as Unix seconds
         public Func<DateTimeOffset> Clock = () => DateTimeOffset.UtcNow;
-        public string DataFolder = Path.Combine(AppContext.BaseDirectory, "data");
+        static readonly string DataFolder = Path.Combine(AppContext.BaseDirectory, "data");
         HttpListener http;
 
-        // port 0: a free one
-        public void Start(int port = 0)
+        // on a free port
+        public void Start()
         {
-            Port = port != 0 ? port : Ports.Free();
+            Port = Ports.Free();
             http = new HttpListener();
             http.Prefixes.Add("http://127.0.0.1:" + Port + "/");
             http.Start();
