@@ -84,11 +84,13 @@ public static class Host
             case "click":
                 var button = target?.GetComponent<Button>();
                 if (button == null) Console.WriteLine("no button at " + path);
+                else if (!InView(target)) Console.WriteLine(path + " is out of view");
                 else if (!button.Click()) Console.WriteLine(path + " is hidden or disabled");
                 break;
             case "type":
                 var input = target?.GetComponent<InputField>();
                 if (input == null) Console.WriteLine("no input field at " + path);
+                else if (!InView(target)) Console.WriteLine(path + " is out of view");
                 else input.text = parts.Length > 2 ? parts[2] : "";
                 break;
             case "toggle":
@@ -103,6 +105,13 @@ public static class Host
         }
         Engine.Frame();
         return true;
+    }
+
+    /// <summary>Whether an object lies on the 1920 x 1080 canvas around the origin (a screen slid away to x = 960 lies on its edge).</summary>
+    static bool InView(GameObject go)
+    {
+        var p = go.transform.position;
+        return Math.Abs(p.x) <= 960 && Math.Abs(p.y) <= 540;
     }
 
     /// <summary>The object at a path such as Canvas/system/login/login_btn; name[i] picks the i-th of siblings with that name.</summary>

@@ -53,8 +53,13 @@ public static class Scenes
         Screens.Clear();
 
         var btns = Wire(New<MainBtns>("MainBtns", canvas));
-        var captions = new[] { (btns.main_btn, "首页"), (btns.bag_btn, "背包"), (btns.skill_btn, "学习"), (btns.shop_btn, "商店"), (btns.mission_btn, "任务"), (btns.system_btn, "系统") };
-        foreach (var (button, caption) in captions) button.GetComponent<Text>().text = caption;
+        var captions = new[] { ("MainUI", btns.main_btn, "首页"), ("bag", btns.bag_btn, "背包"), ("skill", btns.skill_btn, "学习"), ("shop", btns.shop_btn, "商店"), ("mission", btns.mission_btn, "任务"), ("system", btns.system_btn, "系统") };
+        foreach (var (_, button, caption) in captions) button.GetComponent<Text>().text = caption;
+        // The place in local_txt names the screen shown, as its bottom button does.
+        ui.onSwitchUI.AddPersistentListener(() =>
+        {
+            foreach (var (screen, button, _) in captions) if (screen == ui.currentUIName) ui.local = button.GetComponent<Text>().text;
+        });
         // Start order: MainBtns listens to the language toggle before OnLanuage sets it; auto play's image switch reacts to a click before MainUI reads it, the boost's after.
         var switches = new[] { NewButton("autoGuaji_btn", null), null };
         var main = New("MainUI", canvas);
@@ -97,6 +102,7 @@ public static class Scenes
         create.account_input.onValueChanged.AddPersistentListener(v => create.on_account_input());
         var nick = New("nickPlane", user.transform);
         user.nickPlane = nick.gameObject;
+        nick.gameObject.SetActive(false);
         user.changNick_input = New<InputField>("changNick_input", nick);
         user.changNick_btn = NewButton("changNick_btn", nick);
         user._adminiManage = Wire(New<AdminiManage>("manage_obj", user.transform));

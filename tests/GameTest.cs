@@ -14,6 +14,8 @@ public abstract class GameTest : IDisposable
 {
     static bool serversStarted;
     protected const string Register = "Canvas/system/loginregistPlane/regist", Login = "Canvas/system/loginregistPlane/login";
+    /// <summary>This test's folder: its PlayerPrefs, and any other device's in a folder inside.</summary>
+    protected readonly string folder = Path.Combine(Path.GetTempPath(), "newSanguoTests", Guid.NewGuid().ToString("N"));
 
     protected GameTest()
     {
@@ -27,8 +29,8 @@ public abstract class GameTest : IDisposable
         Engine.Reset();
         KBEngine.Event.clear();
         Host.UseServers();
-        PlayerPrefs.folder = Path.Combine(Path.GetTempPath(), "newSanguoTests", Guid.NewGuid().ToString("N"));
-        Host.webServer.Clock = () => DateTimeOffset.UtcNow;
+        PlayerPrefs.folder = folder;
+        ServerTime(1, 12); // a fixed hour of a past day: the result does not hang on the hour the tests run
         UnityEngine.Random.InitState(7);
     }
 
@@ -36,8 +38,14 @@ public abstract class GameTest : IDisposable
     {
         Engine.Reset();
         KBEngine.Event.clear();
-        if (Directory.Exists(PlayerPrefs.folder)) Directory.Delete(PlayerPrefs.folder, true);
+        if (Directory.Exists(folder)) Directory.Delete(folder, true);
+        string parent = Path.GetDirectoryName(folder);
+        if (Directory.Exists(parent) && !Directory.EnumerateFileSystemEntries(parent).Any()) Directory.Delete(parent);
     }
+
+    /// <summary>Sets the web stand-in's clock to a fixed wall time in Asia/Shanghai.</summary>
+    protected static void ServerTime(int day, int hour, int minute = 0) =>
+        Host.webServer.Clock = () => new DateTimeOffset(2024, 6, day, hour, minute, 0, TimeSpan.FromHours(8));
 
     protected static Core core => Core.instanse;
 

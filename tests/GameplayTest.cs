@@ -84,7 +84,6 @@ public class GameplayTest : GameTest
     [Fact]
     public void J4_blows_go_both_ways_a_second_apart_give_exp_and_a_win_drops_and_counts_kills()
     {
-        Host.webServer.Clock = () => new DateTimeOffset(2026, 3, 2, 12, 0, 0, TimeSpan.FromHours(8)); // after 05:00: missions are dealt
         StartAt(2);
         Explore(1); // 黄巾贼军 (300 troops, attack 25, defence 5), found first
         Click(Enemy + "attack_btn");

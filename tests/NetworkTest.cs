@@ -78,6 +78,7 @@ public class NetworkTest : GameTest
     public void J20_nickname_is_asked_when_empty_then_id_and_nickname_show()
     {
         StartGame();
+        Assert.False(Shown(Nick));
         string id = SignIn("net20");
         Assert.Matches(@"^\d+$", id);
         Assert.True(Shown(Nick));
@@ -100,7 +101,7 @@ public class NetworkTest : GameTest
         core.wuli_level = 7;
         Click(Sys + "/upload_btn");
         Wait(0.1f);
-        Restart(Path.Combine(Path.GetTempPath(), "newSanguoTests", Guid.NewGuid().ToString("N")));
+        Restart(Path.Combine(folder, "other"));
         LogIn("net21", "pw");
         Assert.Equal(8000, core.coin);
         Click(Sys + "/download_btn");
@@ -218,10 +219,12 @@ public class NetworkTest : GameTest
         for (int i = 0; i < 3; i++) Click("LoadCanvas/key");
         Wait(6);
         Assert.False(core.istest);
+        const string btns = "Canvas/MainUI/test_btn/btns";
+        Click(btns + "/add");
+        Assert.Equal(8000, core.coin);
         for (int i = 0; i < 3; i++) Click("Canvas/MainUI/key_btn");
         Assert.Equal(new Vector3(242, 101, 0), Find("Canvas/MainUI/test_btn").transform.localPosition);
         Assert.True(core.istest);
-        const string btns = "Canvas/MainUI/test_btn/btns";
         Click(btns + "/nextLevel");
         Click(btns + "/add");
         Click(btns + "/testbags");
@@ -237,7 +240,7 @@ public class NetworkTest : GameTest
         Click(btns + "/clear");
         Assert.False(core.istest);
         Assert.Equal(8000, core.coin);
-        Assert.False(PlayerPrefs.HasKey("LoginControlaccount"));
+        Assert.Equal("", PlayerPrefs.GetString("LoginControlaccount"));
     }
 
     [Fact]
@@ -249,13 +252,10 @@ public class NetworkTest : GameTest
         Click(Nick + "/changNick_btn");
         Wait(1.1f);
         Host.gameServer.DropConnections();
-        bool reset = false;
-        for (int i = 0; i < 40 && !reset; i++)
-        {
-            Wait(0.05f);
-            reset = Text(Sys + "/id_txt") == "ID:";
-        }
-        Assert.True(reset);
+        // the client's reader thread sees the drop after some real time: frames run until UserManage resets, up to 5 s
+        var watch = System.Diagnostics.Stopwatch.StartNew();
+        do Wait(0.05f); while (Text(Sys + "/id_txt") != "ID:" && watch.Elapsed.TotalSeconds < 5);
+        Assert.Equal("ID:", Text(Sys + "/id_txt"));
         Assert.Equal("呢称:", Text(Sys + "/nick_txt"));
         Assert.False(Shown(Sys + "/upload_btn"));
         Assert.False(Shown(Sys + "/download_btn"));
@@ -263,6 +263,7 @@ public class NetworkTest : GameTest
         Assert.Equal("ID:" + id, Text(Sys + "/id_txt"));
         Assert.Equal("呢称:net28", Text(Sys + "/nick_txt"));
         Assert.True(Shown(Sys + "/upload_btn"));
+        Assert.False(Shown(Nick));
         Assert.Equal(new[] { "登陆成功" }, Messages());
     }
 

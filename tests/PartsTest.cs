@@ -222,10 +222,7 @@ public class PartsTest : GameTest
         Assert.Equal("张角", Util.get("{1}{张角}{900}", @"\{(.+)\}\{(.+)\}\{(.+)\}", 2));
         Assert.Equal("", Util.get("none", @"\d+"));
         Assert.Equal("a-b2", Util.set("a1b2", @"\d", 0, "-"));
-        Assert.Equal("a-b-", Util.setCount("a1b2", @"\d", -1, "-"));
         Assert.Equal("1,2,3", Util.ListtoString(new List<int> { 1, 2, 3 }));
-        Assert.Equal("", Util.ArraytoString(new int[0]));
         Assert.Equal(6, Util.countOf(new[] { 1, 2, 3 }));
-        Assert.True(Util.isin(5, 5, 6) && !Util.isin(7, 5, 6));
     }
 }

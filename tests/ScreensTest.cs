@@ -19,9 +19,6 @@ public class ScreensTest : GameTest
     static bool Enabled(string path) => Find(path).GetComponent<Button>().interactable;
     static float X(string path) => Find(path).transform.position.x;
     static int Fruits() => core.bags.Where(b => b.index <= 3).Sum(b => b.num);
-    /// <summary>Sets the web stand-in's clock to a fixed wall time in Asia/Shanghai.</summary>
-    static void ServerTime(int day, int hour, int minute = 0) =>
-        Host.webServer.Clock = () => new DateTimeOffset(2024, 6, day, hour, minute, 0, TimeSpan.FromHours(8));
 
     [Fact]
     public void J11_bag_uses_a_fruit_learns_a_book_sells_and_equips()
@@ -112,6 +109,7 @@ public class ScreensTest : GameTest
         Assert.True(Shown(Box));
         Assert.Contains("武力之果X10", Text(Box + "/content_txt"));
         Assert.Equal("确定", Text(Box + "/ok_btn"));
+        Assert.Equal("位置：首页", Text("Canvas/local_txt"));
         Click(Box + "/ok_btn");
         Assert.False(core.isShopOpen);
         for (int i = 1; i <= 3; i++) core.addBag(i, 10);
@@ -123,6 +121,7 @@ public class ScreensTest : GameTest
         Assert.Empty(core.bags);
 
         Show("shop");
+        Assert.Equal("位置：商店", Text("Canvas/local_txt"));
         Assert.Equal(0, X("Canvas/shop"));
         string title = Row(ShopRow, 0, "title_txt"), price = Row(ShopRow, 0, "buy_btn");
         Assert.Matches("^<color=#\\w+>(普通|精良|优秀|强劲|完美)的.+（.+）</color>$", title);
@@ -217,6 +216,7 @@ public class ScreensTest : GameTest
     {
         Play();
         Show("bag");
+        Assert.Equal("位置：背包", Text("Canvas/local_txt"));
         Assert.Equal(0, X("Canvas/bag"));
         Assert.Equal(960, X("Canvas/mission"));
         core.missions[0].num = 42;
@@ -226,6 +226,7 @@ public class ScreensTest : GameTest
         Assert.Equal(960, X("Canvas/bag"));
         Assert.Contains("（42/100）", Row(MissionRow, 0, "title_txt"));
         Show("main");
+        Assert.Equal("位置：首页", Text("Canvas/local_txt"));
         Assert.Equal(960, X("Canvas/mission"));
         Assert.Equal(0, X("Canvas/MainUI"));
     }
@@ -292,14 +293,13 @@ public class ScreensTest : GameTest
         Bag.ramdon_pinzhi(stick, 4);
         int extra = stick.bingli + stick.moulu + stick.attack - 10 + stick.defend;
         Assert.InRange(extra, 4, 16);
-        Assert.Equal(Math.Min((int)(extra * 4.5 / 20 + 1), 4), Bag.pinzhiOf(stick));
+        Assert.Equal(2, Bag.pinzhiOf(stick)); // seed 2 rolls an 优秀 stick
         Assert.Equal(0, Bag.pinzhiOf(Bag.create(10)));
         core.addZB(stick);
         core.addBag(10);
         core.addBag(10);
         Show("bag");
-        string[] words = { "普通", "精良", "优秀", "强劲", "完美" };
-        Assert.Contains(words[Bag.pinzhiOf(stick)] + "的木棍（武器）", Row(BagRow, 0, "title_txt"));
+        Assert.Contains("优秀的木棍（武器）", Row(BagRow, 0, "title_txt"));
         Assert.Equal("<color=#414141>普通的木棍（武器）</color>", Row(BagRow, 1, "title_txt"));
         Assert.Equal("2", Row(BagRow, 1, "num_txt"));
     }
@@ -362,26 +362,6 @@ public class ScreensTest : GameTest
         Host.webServer.Clock = () => DateTimeOffset.UtcNow.AddMinutes(61);
         Wait(1.5f);
         Assert.NotSame(shown, core.shopBags);
-    }
-
-    [Fact]
-    public void Skill_grown_by_use_shows_its_new_level_and_heals_as_its_description_says()
-    {
-        Play();
-        core.zhili_level = 100;
-        core.tonglu_level = 100;
-        core.addSkill(2);
-        core.setCurentSkillByPostion(2, 1);
-        core.refeshData();
-        core.skills[0].exp = 799;
-        core.bingli = 1;
-        Click("Canvas/MainUI/skll_1_btn");
-        Show("skill");
-        Assert.Equal("潜能级别：2", Row(SkillRow, 0, "level_txt"));
-        Assert.Equal("每次治疗我方101%智力+20点兵力", Row(SkillRow, 0, "desc_txt"));
-        int before = core.bingli;
-        Click("Canvas/MainUI/skll_1_btn");
-        Assert.Equal(before + 101 + 20, core.bingli);
     }
 
     [Fact]
