@@ -41,6 +41,11 @@ public class AdminiManage : MonoBehaviour
 
     }
 
+    void OnDestroy()
+    {
+        KBEngine.Event.deregisterOut(this);
+    }
+
     public void onprint(string content)
     {
         contents.Add(content);

@@ -24,7 +24,10 @@ public class BaiItem : MonoBehaviour {
         } else {
             title_txt.text = Util.toLanuage(bag.bagName);
             desc_txt.text = Util.toLanuage(bag.desc);
+            desc1_txt.text = "";
             num_txt.text = bag.num.ToString();
+            sale_btn.gameObject.SetActive(true);
+            use_btn.GetComponent<Image>().sprite = sprites[1];
             sale_btn.GetComponentInChildren<Text>().text = Util.toLanuage(string.Format("出售\n{0}", bag.price));
             if (bag.type == 1) {
                 use_btn.GetComponentInChildren<Text>().text = Util.toLanuage("使用");

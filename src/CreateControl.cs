@@ -16,6 +16,7 @@ public class CreateControl : MonoBehaviour
     public InputField mail_input;
     public InputField checkdata;
     string _checkdata;
+    string _checkmail;
     public Button send_btn;
     public Button regist_btn;
     public static string smtpHost = "smtp.qq.com";
@@ -62,10 +63,11 @@ public class CreateControl : MonoBehaviour
             return;
         }
         //构造一个Email的类
-        MailMessage mailObj = new MailMessage();
+        using MailMessage mailObj = new MailMessage();
         // 发送人邮箱
         mailObj.From = new MailAddress("sender@mail.example");
         _checkdata = secureRange(100000, 999999).ToString();
+        _checkmail = mail_input.text;
         // 接收者
         mailObj.To.Add(mail_input.text);
         //邮件标题
@@ -74,8 +76,9 @@ public class CreateControl : MonoBehaviour
         mailObj.Body = string.Format("帐号注册验证码  {0}", _checkdata);
 
         //设置邮箱属性 邮箱服务器地址
-        SmtpClient sc = new SmtpClient(smtpHost, smtpPort);
-        sc.Credentials = new NetworkCredential("sender@mail.example", "SMTP_PASSWORD");
+        using SmtpClient sc = new SmtpClient(smtpHost, smtpPort);
+        //邮箱密码取自环境变量SMTP_PASSWORD, 不写在代码里
+        sc.Credentials = new NetworkCredential("sender@mail.example", System.Environment.GetEnvironmentVariable("SMTP_PASSWORD"));
         //发送邮件
         sc.Send(mailObj);
         FindObjectOfType<MSGManage>().show("验证码发送成功");
@@ -98,7 +101,7 @@ public class CreateControl : MonoBehaviour
             FindObjectOfType<MSGManage>().show("验证码不能为空");
             return;
         }
-        if (checkdata.text != _checkdata)
+        if (checkdata.text != _checkdata || mail_input.text != _checkmail)
         {
             FindObjectOfType<MSGManage>().show("验证码不正确");
             return;

@@ -50,6 +50,7 @@ public class DoorManage : MonoBehaviour
             return;
         }
         key_1_times = 0;
+        key_1_btn.onClick.RemoveAllListeners();
         key_1_btn = key_btn;
         key_1_btn.onClick.RemoveAllListeners();
 

@@ -217,6 +217,11 @@ public class MainUI : MonoBehaviour
 
     }
 
+    void OnDestroy()
+    {
+        KBEngine.Event.deregisterOut(this);
+    }
+
 
     public void onProChanged()
     {

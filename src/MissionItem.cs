@@ -94,20 +94,20 @@ public class MissionItem : MonoBehaviour
         buy_btn.gameObject.SetActive(true);
         take_btn.gameObject.SetActive(false);
         take2_btn.gameObject.SetActive(false);
-        // The price is picked by idx-4, so rows 0 to 3 must never be locked: idx 4 costs 5000 and
-        // idx 11 costs 40000000, and idx 12 or above is out of range. The three copies of the
-        // price table must stay identical.
+        // The label's price is picked by idx-4 and the charged one by the slot unlocked, so rows 0
+        // to 3 must never be locked: slot 4 costs 5000 and slot 11 costs 40000000, and 12 or above
+        // is out of range. The three copies of the price table must stay identical.
         buy_btn.GetComponentInChildren<Text>().text = Util.toLanuage(string.Format("解锁\n{0}钱币",new int[] { 5000, 60000, 700000, 8000000, 10000000, 20000000,30000000,40000000 }[idx-4]));
         buy_btn.onClick.RemoveAllListeners();
         buy_btn.onClick.AddListener(()=> {
-            if(Core.instanse.coin< new int[] { 5000, 60000, 700000, 8000000, 10000000, 20000000,30000000,40000000 }[idx-4])
+            if(Core.instanse.coin< new int[] { 5000, 60000, 700000, 8000000, 10000000, 20000000,30000000,40000000 }[Core.instanse.missionCount-4])
             {
                 FindObjectOfType<MSGManage>().show("钱币不足");
                 return;
             }
-            Core.instanse.coin -= new int[] { 5000, 60000, 700000, 8000000, 10000000, 20000000, 30000000, 40000000 }[idx-4];
-            // The next slot in order (missionCount-1) is unlocked whichever locked cell was
-            // clicked. Random.Range with ints excludes the upper bound, giving 3 to sheet5 Count.
+            Core.instanse.coin -= new int[] { 5000, 60000, 700000, 8000000, 10000000, 20000000, 30000000, 40000000 }[Core.instanse.missionCount-4];
+            // The next slot in order (missionCount-1) is unlocked, at its price, whichever locked
+            // cell was clicked. Random.Range with ints excludes the upper bound, giving 3 to sheet5 Count.
             Core.instanse.missionCount++;
             Mission.reset(Core.instanse.missions[Core.instanse.missionCount-1],Random.Range(3,Excel.sheet5.instanse.datas.Count+1));
             Mission.saveMissions(Core.instanse.missions);

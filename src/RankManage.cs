@@ -13,10 +13,15 @@ public class RankManage : MonoBehaviour
 
     public static IEnumerator loadPatch(string fn,System.Action<string> callback)
     {
-        UnityWebRequest request = UnityWebRequest.Get(string.Format("{0}/{1}", host, fn));
+        using UnityWebRequest request = UnityWebRequest.Get(string.Format("{0}/{1}", host, fn));
         yield return request.SendWebRequest();
+        if (request.isNetworkError || request.isHttpError)
+        {
+            Debug.Log(request.error);
+            yield break;
+        }
         byte[] data = request.downloadHandler.data;
-        // The callback runs once with the response body decoded as UTF-8.
+        // On success the callback runs once with the response body decoded as UTF-8.
         callback(System.Text.Encoding.UTF8.GetString(data));
     }
     // Start is called before the first frame update

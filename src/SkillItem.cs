@@ -16,6 +16,7 @@ public class SkillItem : MonoBehaviour
         skill = Core.instanse.skills[idx];
         index = skill.index;
         title_txt.text = skill.skillName;
+        use_btn.gameObject.SetActive(true);
         if (skill.type == 1)
         {
             title_txt.text = string.Format("{0}<size=15>（被动技能）</size>", skill.skillName);

@@ -176,8 +176,6 @@ public class UserManage : MonoBehaviour
 
         if (focus)
         {
-            onDisconnected();
-
             if (KBEngineApp.app == null)
             {
                 onDisconnected();

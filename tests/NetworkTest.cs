@@ -57,7 +57,7 @@ public class NetworkTest : GameTest
     }
 
     [Fact]
-    public void J19_login_hides_the_panel_and_remembers_the_credentials()
+    public void J19_login_hides_the_panel_and_remembers_the_account_but_not_the_password()
     {
         StartGame();
         RegisterAccount("net19", "pw19", "net19@qq.com");
@@ -66,9 +66,11 @@ public class NetworkTest : GameTest
         Assert.Equal("登陆成功", Messages().Last());
         Assert.False(Shown(Sys + "/loginregistPlane"));
         Assert.Equal("net19", PlayerPrefs.GetString("LoginControlaccount"));
+        Assert.Equal("", PlayerPrefs.GetString("LoginControlpassword"));
         Restart();
         Assert.Equal("net19", Input(Login + "/account_input"));
-        Assert.Equal("pw19", Input(Login + "/password_input"));
+        Assert.Equal("", Input(Login + "/password_input"));
+        Type(Login + "/password_input", "pw19");
         Click(Login + "/login_btn");
         Wait(0.2f);
         Assert.False(Shown(Sys + "/loginregistPlane"));
@@ -185,6 +187,9 @@ public class NetworkTest : GameTest
         string Row(int i, string field) => Text(list + "/RankItem(Clone)[" + i + "]/" + field);
         Assert.Equal(new[] { "1", "赵云", "98000" }, new[] { Row(0, "rank_txt"), Row(0, "playerName_txt"), Row(0, "score_txt") });
         Assert.Equal(new[] { "5", "曹操", "54100" }, new[] { Row(4, "rank_txt"), Row(4, "playerName_txt"), Row(4, "score_txt") });
+        RankManage.host = "127.0.0.1:" + Host.webServer.Port + "/none"; // the file is not there: 404
+        Restart();
+        Assert.Equal(0, Rows(list));
     }
 
     [Fact]
@@ -244,6 +249,28 @@ public class NetworkTest : GameTest
     }
 
     [Fact]
+    public void Door_first_key_stops_counting_once_the_second_is_armed()
+    {
+        Button second = null;
+        int opened = 0;
+        Engine.Build(() =>
+        {
+            new GameObject("door").AddComponent<DoorManage>().key_1_btn = new GameObject("first").AddComponent<Button>();
+            second = new GameObject("second").AddComponent<Button>();
+        });
+        Wait(0.05f);
+        for (int i = 0; i < 3; i++) Click("first");
+        DoorManage.instanse.setKey2(second, () => opened++);
+        Click("first");
+        Click("first");
+        Click("second");
+        Assert.Equal(0, opened);
+        Click("second");
+        Click("second");
+        Assert.Equal(1, opened);
+    }
+
+    [Fact]
     public void J28_disconnect_resets_the_account_texts_and_buttons_then_logs_in_again()
     {
         StartGame();
@@ -265,6 +292,11 @@ public class NetworkTest : GameTest
         Assert.True(Shown(Sys + "/upload_btn"));
         Assert.False(Shown(Nick));
         Assert.Equal(new[] { "登陆成功" }, Messages());
+        Application.platform = RuntimePlatform.Android; // back in front while still connected: the session stays
+        try { Find(Sys).SendMessage("OnApplicationFocus", true); }
+        finally { Application.platform = RuntimePlatform.LinuxPlayer; }
+        Assert.Equal("ID:" + id, Text(Sys + "/id_txt"));
+        Assert.True(Shown(Sys + "/upload_btn"));
     }
 
     [Fact]
@@ -291,6 +323,11 @@ public class NetworkTest : GameTest
         Click(Register + "/regist_btn");
         Wait(0.1f);
         Assert.Equal("验证码不正确", Messages().Last());
+        Type(Register + "/checkdata", Host.mailServer.Received.Last(m => m.To == "net_e1@qq.com").Body.Split(' ').Last());
+        Type(Register + "/mail_input", "net_e1b@qq.com");
+        Click(Register + "/regist_btn");
+        Wait(0.1f);
+        Assert.Equal("验证码不正确", Messages().Last());
         Assert.DoesNotContain("帐号创建成功", Messages());
         Assert.True(Enabled(Register + "/regist_btn"));
     }
@@ -307,7 +344,7 @@ public class NetworkTest : GameTest
     }
 
     [Fact]
-    public void Login_with_empty_fields_does_nothing_and_wrong_name_or_password_is_refused()
+    public void Login_with_empty_fields_does_nothing_and_wrong_name_password_or_version_is_refused()
     {
         StartGame();
         RegisterAccount("net_e3", "pw", "net_e3@qq.com");
@@ -324,6 +361,11 @@ public class NetworkTest : GameTest
         Assert.Equal("用户名或密码错误", Messages().Last());
         Assert.True(Shown(Sys + "/loginregistPlane"));
         Assert.Equal("", PlayerPrefs.GetString("LoginControlaccount"));
+        Find(Login + "/login_btn").GetComponent<Button>().interactable = false; // pressed, and the server wants a newer client
+        KBEngine.Event.fireOut("onVersionNotMatch", "0.1", "0.2");
+        Wait(0.1f);
+        Assert.Equal("请下载最新版本", Messages().Last());
+        Assert.True(Enabled(Login + "/login_btn"));
     }
 
     [Fact]

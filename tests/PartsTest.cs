@@ -67,6 +67,17 @@ public class PartsTest : GameTest
         day = day.AddDays(1);
         Wait(3);
         Assert.Equal(2, fired);
+        // one started after the clock's first reply still fires; once destroyed it no longer does
+        int lateFired = 0;
+        var late = new GameObject("late").AddComponent<FixedTimeCallback>();
+        late.hour = 5;
+        late.oncallback.AddListener(() => lateFired++);
+        Wait(3);
+        Assert.Equal(1, lateFired);
+        UnityEngine.Object.Destroy(late.gameObject);
+        day = day.AddDays(1);
+        Wait(3);
+        Assert.Equal((3, 1), (fired, lateFired));
     }
 
     [Fact]
@@ -176,7 +187,7 @@ public class PartsTest : GameTest
         {
             Part<SetScreen>("screen");
             scale = Part<AutoScale>("scaled");
-            scale.canScaleX = true;
+            scale.canScaleX = scale.canScaleY = true;
             Part<Text>("DebugText");
             match = Part<DebugMatch>("match");
             match.total_txt = Part<Text>("source");
@@ -187,6 +198,7 @@ public class PartsTest : GameTest
         Wait(0.05f);
         Assert.Equal((640, 960), (UnityEngine.Screen.width, UnityEngine.Screen.height));
         Assert.Equal(640f / 960 / (960f / 640), scale.transform.localScale.x, 3);
+        Assert.Equal(640f / 960 / (960f / 640), scale.transform.localScale.y, 3);
         Assert.Contains("width:640,height:960", Printed(scale.printScreen));
         Assert.Equal("12", Printed(match.match).Trim());
     }

@@ -58,6 +58,12 @@ public class ScreensTest : GameTest
         Assert.Equal("卸下", Row(BagRow, 1, "use_btn"));
         Assert.Equal("34", Text("Canvas/MainUI/attack_total_txt"));
         Assert.False(Shown(BagRow + "[1]/sale_btn"));
+        // the scroll list reuses a cell for another row: the equipped item's cell now shows the fruit
+        var cell = Find(BagRow + "[1]").GetComponent<BaiItem>();
+        cell.SendMessage("ScrollCellIndex", 0);
+        Assert.True(Shown(BagRow + "[1]/sale_btn"));
+        Assert.Same(cell.sprites[1], cell.use_btn.GetComponent<Image>().sprite);
+        cell.SendMessage("ScrollCellIndex", 1);
         Click(BagRow + "[1]/use_btn");
         Wait(0.5f);
         Assert.Equal("装备", Row(BagRow, 1, "use_btn"));
@@ -98,6 +104,8 @@ public class ScreensTest : GameTest
         Assert.False(Shown(SkillRow + "[2]/use_btn"));
         Assert.Equal("敌方是骑兵时，反弹敌方攻击的1%+10点伤害", Row(SkillRow, 2, "desc_txt"));
         Assert.Equal("潜能级别：1", Row(SkillRow, 2, "level_txt"));
+        Find(SkillRow + "[2]").SendMessage("ScrollCellIndex", 0); // the cell reused for an active skill
+        Assert.Equal("装备", Row(SkillRow, 2, "use_btn"));
     }
 
     [Fact]
@@ -169,7 +177,7 @@ public class ScreensTest : GameTest
         Assert.Contains("（0/1000）", Row(MissionRow, 1, "title_txt"));
 
         Assert.Equal("？？？", Row(MissionRow, 4, "title_txt"));
-        Click(MissionRow + "[4]/buy_btn");
+        Click(MissionRow + "[5]/buy_btn"); // a later locked cell (60000): the next slot opens at its own 5000
         Assert.Contains("解锁成功", Messages());
         Assert.Equal(1680, core.coin);
         string unlocked = Row(MissionRow, 4, "title_txt");

@@ -50,7 +50,7 @@ namespace DORVONIX
 
             if (canScaleY)
             {
-                transform.localScale = new Vector3(current_scaleX, (swsh / gwgh), 1.0f);
+                transform.localScale = new Vector3(transform.localScale.x, (swsh / gwgh), 1.0f);
             }
 
         }

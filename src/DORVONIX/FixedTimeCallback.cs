@@ -11,6 +11,8 @@ namespace DORVONIX
         public int hour;
         public UnityEvent oncallback;
         public bool debug;
+        NetWorkTime netWorkTime;
+        UnityAction ontimer;
 
         string key
         {
@@ -48,28 +50,35 @@ namespace DORVONIX
         // Use this for initialization
         void Start()
         {
-            NetWorkTime netWorkTime = FindObjectOfType<NetWorkTime>();
-            netWorkTime.onInited.AddListener(() =>
+            netWorkTime = FindObjectOfType<NetWorkTime>();
+            // onTimer follows onInited on every reply, so a clock inited before this Start still
+            // ticks here.
+            netWorkTime.onTimer.AddListener(ontimer = () =>
             {
-                netWorkTime.onTimer.AddListener(() =>
+
+                if (!isSameDay)
                 {
+                    isoncallbacked = false;
+                }
 
-                    if (!isSameDay)
-                    {
-                        isoncallbacked = false;
-                    }
+                // Example: with hour 8 it fires on the first tick after 08:00, then waits
+                // until the date changes.
+                if (FindObjectOfType<NetWorkTime>().time.Hour >= hour && !isoncallbacked)
+                {
+                    oncallback.Invoke();
+                    isoncallbacked = true;
+                    NetWorkTime.saveTime(key, FindObjectOfType<NetWorkTime>().time);
+                }
 
-                    // Example: with hour 8 it fires on the first tick after 08:00, then waits
-                    // until the date changes.
-                    if (FindObjectOfType<NetWorkTime>().time.Hour >= hour && !isoncallbacked)
-                    {
-                        oncallback.Invoke();
-                        isoncallbacked = true;
-                        NetWorkTime.saveTime(key, FindObjectOfType<NetWorkTime>().time);
-                    }
-
-                });
             });
+        }
+
+        void OnDestroy()
+        {
+            if (netWorkTime != null)
+            {
+                netWorkTime.onTimer.RemoveListener(ontimer);
+            }
         }
 
         // Update is called once per frame

@@ -84,7 +84,7 @@ namespace DORVONIX
 
         IEnumerator GetTime()
         {
-            UnityWebRequest webRequest = UnityWebRequest.Get(timeUrl);
+            using UnityWebRequest webRequest = UnityWebRequest.Get(timeUrl);
             yield return webRequest.SendWebRequest();
             if (webRequest.isHttpError || webRequest.isNetworkError)
             {

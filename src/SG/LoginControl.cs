@@ -27,6 +27,8 @@ public class LoginControl : MonoBehaviour
     public void onVersionNotMatch(string clientVersion,string serverVersion)
     {
         print("请下载最新版本");
+        FindObjectOfType<MSGManage>().show("请下载最新版本");
+        login_btn.interactable = true;
         print(string.Format("clientVersion:{0}  serverVersion:{1}", clientVersion, serverVersion));
     }
     public void on_account_input() {
@@ -51,7 +53,8 @@ public class LoginControl : MonoBehaviour
     string password { get => password_input.text;
         set {
             password_input.text = value;
-            PlayerPrefs.SetString(key + "password", value);
+            //密码不保存在本地, 旧版本保存的也删掉
+            PlayerPrefs.DeleteKey(key + "password");
         }
     }
 

@@ -22,6 +22,7 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> persistent = new List<UnityAction>(), runtime = new List<UnityAction>();
         public void AddListener(UnityAction call) => runtime.Add(call);
+        public void RemoveListener(UnityAction call) => runtime.Remove(call);
         public void RemoveAllListeners() => runtime.Clear();
         /// <summary>A binding saved in the scene, as the editor makes it.</summary>
         public void AddPersistentListener(UnityAction call) => persistent.Add(call);

@@ -18,13 +18,16 @@ namespace UnityEngine.Networking
         public override bool isDone { get { task.Wait(); return true; } }
     }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
         public string url;
         public DownloadHandler downloadHandler = new DownloadHandler();
         public bool isNetworkError, isHttpError;
         public string error;
+
+        // the answer is held in managed memory: nothing native to release
+        public void Dispose() { }
 
         public static UnityWebRequest Get(string uri) => new UnityWebRequest { url = uri.Contains("://") ? uri : "http://" + uri };
 

@@ -32,6 +32,7 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { Values[key] = value; dirty = true; }
         public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         public static void SetString(string key, string value) { Values[key] = value; dirty = true; }
+        public static void DeleteKey(string key) { Values.Remove(key); dirty = true; }
         public static void DeleteAll() { Values.Clear(); dirty = true; Save(); }
         public static void Save()
         {
