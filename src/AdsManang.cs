@@ -14,9 +14,9 @@ public class AdsManang : MonoBehaviour
     void Start()
     {
         play_btn.onClick.AddListener(() => {
-            cg();
+            playAds();
         });
-        FindObjectOfType<YPAds>().onVideoClose.AddListener(cf);
+        FindObjectOfType<YPAds>().onVideoClose.AddListener(onAdsClose);
 
     }
     //excel 前端有表 service有数据
@@ -36,12 +36,12 @@ public class AdsManang : MonoBehaviour
     {
         
     }
-    void cf()
+    void onAdsClose()
     {
         play_btn.interactable = true;
     }
 
-    void cg()
+    void playAds()
     {
         // A value above nine is refused, so at most ten plays a day; Core resets the counter daily.
         if (adsTimes > 9)
@@ -58,7 +58,7 @@ public class AdsManang : MonoBehaviour
         FindObjectOfType<YPAds>().onVideoComplete.RemoveAllListeners();
         FindObjectOfType<YPAds>().onVideoComplete.AddListener(onAdsCallback);
         FindObjectOfType<YPAds>().loadRewardedVideo();
-        // Disabled until the ad closes (cf) or rewards (onAdsCallback).
+        // Disabled until the ad closes (onAdsClose) or rewards (onAdsCallback).
         play_btn.interactable = false;
         adsTimes++;
     }

@@ -72,19 +72,19 @@ public class AutoGuaji : MonoBehaviour
             nextgj = "xiuxi";
             return;
         }
-        var k = FindObjectOfType<Core>();
+        var core = FindObjectOfType<Core>();
         StartCoroutine(SetTimeOut.CallWithDelayIf(0.1f, delegate ()
         {
-            return !k.isInBattle && (k.bingli < k.binglitotal || k.moulu < k.moulutotal);
+            return !core.isInBattle && (core.bingli < core.binglitotal || core.moulu < core.moulutotal);
         }, delegate ()
         {
-            if (k.bingli < k.binglitotal)
+            if (core.bingli < core.binglitotal)
             {
-                k.bingli++;
+                core.bingli++;
             }
-            if (k.moulu < k.moulutotal)
+            if (core.moulu < core.moulutotal)
             {
-                k.moulu++;
+                core.moulu++;
             }
         }, FindObjectOfType<Core>().onTansuo));
     }
@@ -109,14 +109,14 @@ public class AutoGuaji : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        var k = FindObjectOfType<MainUI>();
-        tansuo_btn = k.tansuo_btn;
-        attack_btn = k.attack_btn;
-        taopao_btn = k.taopao_btn;
-        xiuxi_btn = k.xiuxi_btn;
-        upguanka_btn = k.upguanka_btn;
-        downguanka_btn = k.downguanka_btn;
-        doubleSpeed_btn = k.doubleSpeed_btn;
+        var mainUI = FindObjectOfType<MainUI>();
+        tansuo_btn = mainUI.tansuo_btn;
+        attack_btn = mainUI.attack_btn;
+        taopao_btn = mainUI.taopao_btn;
+        xiuxi_btn = mainUI.xiuxi_btn;
+        upguanka_btn = mainUI.upguanka_btn;
+        downguanka_btn = mainUI.downguanka_btn;
+        doubleSpeed_btn = mainUI.doubleSpeed_btn;
         isauto = false;
 
         FindObjectOfType<NetWorkTime>().onTimer.AddListener(delegate 

@@ -509,13 +509,13 @@ public class Core : MonoBehaviour
         this.missions = new List<Mission>();
         for (int i = 0; i < this.missionCount; i++)
         {
-            Mission bag = Mission.create(i > 2 ? UnityEngine.Random.Range(i + 1, Excel.sheet5.instanse.datas.Count + 1) : i + 1);
-            this.missions.Add(bag);
+            Mission mission = Mission.create(i > 2 ? UnityEngine.Random.Range(i + 1, Excel.sheet5.instanse.datas.Count + 1) : i + 1);
+            this.missions.Add(mission);
         }
         for (int i = this.missionCount; i < Excel.sheet5.instanse.datas.Count; i++)
         {
-            Mission bag = Mission.create(0);
-            this.missions.Add(bag);
+            Mission mission = Mission.create(0);
+            this.missions.Add(mission);
         }
         Mission.saveMissions(this.missions, "");
         if (this.client != null)

@@ -10,9 +10,9 @@ public class Mission  {
 	public int type3;
 	public int num;
 
-	public static Excel.sheet5_RowData rowData(int skillindex)
+	public static Excel.sheet5_RowData rowData(int missionindex)
 	{
-		return Excel.sheet5.instanse.datas [skillindex - 1];
+		return Excel.sheet5.instanse.datas [missionindex - 1];
 	}
 
 	private static void savePro(string key,System.Action<Mission,System.Collections.Generic.List<int>> callback)
@@ -43,9 +43,9 @@ public class Mission  {
 		for (int i = 0; i < indexs.Count; i++) {
 			int index = indexs [i];
 			int num = nums [i];
-			Mission skill = create (index);
-			skill.num = num;
-			missions.Add (skill);
+			Mission mission = create (index);
+			mission.num = num;
+			missions.Add (mission);
 		}
 		return missions;
 	}

@@ -51,28 +51,28 @@ public class ShopItem : MonoBehaviour
     }
     void initZhuangbei()
     {
-        string[] tins = { "<color=#414141>普通的{0}（{1}）</color>", "<color=#00FFFF>精良的{0}（{1}）</color>", "<color=#7FFFAA>优秀的{0}（{1}）</color>", "<color=#FFFF00>强劲的{0}（{1}）</color>", "<color=#FF4500>完美的{0}（{1}）</color>" };
-        string tins1 = tins[Bag.pinzhiOf(bag)];
-        title_txt.text = string.Format(tins1, bag.bagName, new string[] { "武器", "帽子", "衣服", "鞋子", "戒指", "兵符", "坐骑" }[bag.type2 - 1]);
+        string[] pinzhis = { "<color=#414141>普通的{0}（{1}）</color>", "<color=#00FFFF>精良的{0}（{1}）</color>", "<color=#7FFFAA>优秀的{0}（{1}）</color>", "<color=#FFFF00>强劲的{0}（{1}）</color>", "<color=#FF4500>完美的{0}（{1}）</color>" };
+        string content = pinzhis[Bag.pinzhiOf(bag)];
+        title_txt.text = string.Format(content, bag.bagName, new string[] { "武器", "帽子", "衣服", "鞋子", "戒指", "兵符", "坐骑" }[bag.type2 - 1]);
         title_txt.text = Util.toLanuage(title_txt.text);
         int[] arr = { bag.bingli, bag.moulu, bag.attack, bag.defend, bag.bingliPre, bag.mouluPre, bag.attackPre, bag.defendPre };
-        tins1 = "";
-        tins1 += (Excel.sheet2.instanse.datas[index - 1].col_9 > 0) ? string.Format("兵力+{0} ", Excel.sheet2.instanse.datas[index - 1].col_9) : "";
-        tins1 += (Excel.sheet2.instanse.datas[index - 1].col_10 > 0) ? string.Format("谋略+{0} ", Excel.sheet2.instanse.datas[index - 1].col_10) : "";
-        tins1 += (Excel.sheet2.instanse.datas[index - 1].col_11 > 0) ? string.Format("攻击+{0} ", Excel.sheet2.instanse.datas[index - 1].col_11) : "";
-        tins1 += (Excel.sheet2.instanse.datas[index - 1].col_12 > 0) ? string.Format("防御+{0} ", Excel.sheet2.instanse.datas[index - 1].col_12) : "";
-        desc_txt.text = tins1;
+        content = "";
+        content += (Excel.sheet2.instanse.datas[index - 1].col_9 > 0) ? string.Format("兵力+{0} ", Excel.sheet2.instanse.datas[index - 1].col_9) : "";
+        content += (Excel.sheet2.instanse.datas[index - 1].col_10 > 0) ? string.Format("谋略+{0} ", Excel.sheet2.instanse.datas[index - 1].col_10) : "";
+        content += (Excel.sheet2.instanse.datas[index - 1].col_11 > 0) ? string.Format("攻击+{0} ", Excel.sheet2.instanse.datas[index - 1].col_11) : "";
+        content += (Excel.sheet2.instanse.datas[index - 1].col_12 > 0) ? string.Format("防御+{0} ", Excel.sheet2.instanse.datas[index - 1].col_12) : "";
+        desc_txt.text = content;
         desc_txt.text = Util.toLanuage(desc_txt.text);
-        tins1 = "";
-        tins1 += (arr[0] - Excel.sheet2.instanse.datas[index - 1].col_9 > 0) ? string.Format("兵力+{0} ", arr[0] - Excel.sheet2.instanse.datas[index - 1].col_9) : "";
-        tins1 += (arr[1] - Excel.sheet2.instanse.datas[index - 1].col_10 > 0) ? string.Format("谋略+{0} ", arr[1] - Excel.sheet2.instanse.datas[index - 1].col_10) : "";
-        tins1 += (arr[2] - Excel.sheet2.instanse.datas[index - 1].col_11 > 0) ? string.Format("攻击+{0} ", arr[2] - Excel.sheet2.instanse.datas[index - 1].col_11) : "";
-        tins1 += (arr[3] - Excel.sheet2.instanse.datas[index - 1].col_12 > 0) ? string.Format("防御+{0} ", arr[3] - Excel.sheet2.instanse.datas[index - 1].col_12) : "";
-        tins1 += (arr[4] > 0) ? string.Format("兵力%+{0} ", arr[4]) : "";
-        tins1 += (arr[5] > 0) ? string.Format("谋略%+{0} ", arr[5]) : "";
-        tins1 += (arr[6] > 0) ? string.Format("攻击%+{0} ", arr[6]) : "";
-        tins1 += (arr[7] > 0) ? string.Format("防御%+{0} ", arr[7]) : "";
-        desc1_txt.text = tins1;
+        content = "";
+        content += (arr[0] - Excel.sheet2.instanse.datas[index - 1].col_9 > 0) ? string.Format("兵力+{0} ", arr[0] - Excel.sheet2.instanse.datas[index - 1].col_9) : "";
+        content += (arr[1] - Excel.sheet2.instanse.datas[index - 1].col_10 > 0) ? string.Format("谋略+{0} ", arr[1] - Excel.sheet2.instanse.datas[index - 1].col_10) : "";
+        content += (arr[2] - Excel.sheet2.instanse.datas[index - 1].col_11 > 0) ? string.Format("攻击+{0} ", arr[2] - Excel.sheet2.instanse.datas[index - 1].col_11) : "";
+        content += (arr[3] - Excel.sheet2.instanse.datas[index - 1].col_12 > 0) ? string.Format("防御+{0} ", arr[3] - Excel.sheet2.instanse.datas[index - 1].col_12) : "";
+        content += (arr[4] > 0) ? string.Format("兵力%+{0} ", arr[4]) : "";
+        content += (arr[5] > 0) ? string.Format("谋略%+{0} ", arr[5]) : "";
+        content += (arr[6] > 0) ? string.Format("攻击%+{0} ", arr[6]) : "";
+        content += (arr[7] > 0) ? string.Format("防御%+{0} ", arr[7]) : "";
+        desc1_txt.text = content;
         desc1_txt.text = Util.toLanuage(desc1_txt.text);
         buy_btn.GetComponentInChildren<Text>().text = Util.toLanuage(string.Format("购买\n{0}钱币", Util.countOf(arr) * 100));
         buy_btn.onClick.AddListener(delegate

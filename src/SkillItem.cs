@@ -44,10 +44,10 @@ public class SkillItem : MonoBehaviour
     {
         use_btn.onClick.AddListener(delegate
         {//装备或取消装备技能
-            int idx = Core.instanse.getPostionBySkill(skill.index);
-            if (idx > 0)//已装备的技能
+            int pos = Core.instanse.getPostionBySkill(skill.index);
+            if (pos > 0)//已装备的技能
             {
-                Core.instanse.setCurentSkillByPostion(0, idx);
+                Core.instanse.setCurentSkillByPostion(0, pos);
             }
             else
             {

@@ -197,15 +197,15 @@ public class UserManage : MonoBehaviour
     }
     public void onchongzhi(string title,string content)
     {
-        var cc = int.Parse(Util.get(content, "\\d+"));
+        var amount = int.Parse(Util.get(content, "\\d+"));
         if (content.Contains("钱币"))
         {
-            Core.instanse.coin += cc;
+            Core.instanse.coin += amount;
             return;
         }
         if (content.Contains("钥匙"))
         {
-            Core.instanse.yaoshi += cc;
+            Core.instanse.yaoshi += amount;
             return;
         }
     }
