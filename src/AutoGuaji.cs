@@ -89,7 +89,7 @@ public class AutoGuaji : MonoBehaviour
         }, FindObjectOfType<Core>().onTansuo));
     }
     public static float NORMALSPEED = 1f, DOUBESPEED = 0.4f;
-    public float _speed = 1f;
+    public float _speed = NORMALSPEED;
     public float speed
     {
         get { return _speed; }

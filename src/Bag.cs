@@ -82,8 +82,6 @@ public class Bag {
         });
     }
     public static List<Bag> getBags(string key = "") {
-        Core core = UnityEngine.Object.FindObjectOfType<Core>();
-
         List<int> indexs = Util.arrayTolist(Util.stringArrayToIntArray(PlayerPrefs.GetString(key + "bagindexs", "")));
         List<int> nums = Util.arrayTolist(Util.stringArrayToIntArray(PlayerPrefs.GetString(key + "bagnums", "")));
         List<int> ids = Util.arrayTolist(Util.stringArrayToIntArray(PlayerPrefs.GetString(key + "bagids", "")));

@@ -85,10 +85,10 @@ public class BaiItem : MonoBehaviour {
         s += Excel.sheet2.instanse.datas[index - 1].col_12 > 0 ? string.Format("防御+{0} ", Excel.sheet2.instanse.datas[index - 1].col_12) : "";
         desc_txt.text = s;
         s = "";
-        s += ns[0] - Excel.sheet2.instanse.datas[index - 1].col_9 > 0 ? string.Format("兵力+{0} ", ns[0] - Excel.sheet2.instanse.datas[index - 1].col_9) : ""; ;
-        s += ns[1] - Excel.sheet2.instanse.datas[index - 1].col_10 > 0 ? string.Format("谋略+{0} ", ns[1] - Excel.sheet2.instanse.datas[index - 1].col_10) : ""; ;
-        s += ns[2] - Excel.sheet2.instanse.datas[index - 1].col_11 > 0 ? string.Format("攻击+{0} ", ns[2] - Excel.sheet2.instanse.datas[index - 1].col_11) : ""; ;
-        s += ns[3] - Excel.sheet2.instanse.datas[index - 1].col_12 > 0 ? string.Format("防御+{0} ", ns[3] - Excel.sheet2.instanse.datas[index - 1].col_12) : ""; ;
+        s += ns[0] - Excel.sheet2.instanse.datas[index - 1].col_9 > 0 ? string.Format("兵力+{0} ", ns[0] - Excel.sheet2.instanse.datas[index - 1].col_9) : "";
+        s += ns[1] - Excel.sheet2.instanse.datas[index - 1].col_10 > 0 ? string.Format("谋略+{0} ", ns[1] - Excel.sheet2.instanse.datas[index - 1].col_10) : "";
+        s += ns[2] - Excel.sheet2.instanse.datas[index - 1].col_11 > 0 ? string.Format("攻击+{0} ", ns[2] - Excel.sheet2.instanse.datas[index - 1].col_11) : "";
+        s += ns[3] - Excel.sheet2.instanse.datas[index - 1].col_12 > 0 ? string.Format("防御+{0} ", ns[3] - Excel.sheet2.instanse.datas[index - 1].col_12) : "";
         s += ns[4] > 0 ? string.Format("兵力%+{0} ", ns[4]) : "";
         s += ns[5] > 0 ? string.Format("谋略%+{0} ", ns[5]) : "";
         s += ns[6] > 0 ? string.Format("攻击%+{0} ", ns[6]) : "";

@@ -100,7 +100,7 @@ public class Core : MonoBehaviour
                 {
                     this.refesh_missions();
                     this.refesh_missions_date = (int)(NetWorkTime.toTimeSpan(FindObjectOfType<NetWorkTime>().time.Date).TotalDays);
-                    PlayerPrefs.SetInt("adsTimes", (0));
+                    PlayerPrefs.SetInt("adsTimes", 0);
                 }
             }
         });
@@ -483,7 +483,7 @@ public class Core : MonoBehaviour
         for (int i = 0; i < this.shopCount; i++)
         {
             Bag bag = Bag.create(UnityEngine.Random.Range(10, 23));
-            Bag.ramdon_pinzhi(bag, (UnityEngine.Random.Range(0, 5)));
+            Bag.ramdon_pinzhi(bag, UnityEngine.Random.Range(0, 5));
             this.shopBags.Add(bag);
         }
         for (int i = this.shopCount; i < 8; i++)
@@ -491,7 +491,7 @@ public class Core : MonoBehaviour
             Bag bag = Bag.create(0);
             this.shopBags.Add(bag);
         }
-        this.shopRefesh_time = (int)(NetWorkTime.nowTimedelta());
+        this.shopRefesh_time = (int)NetWorkTime.nowTimedelta();
         Bag.saveBags(this.shopBags, "shop");
         if (this.client != null)
         {

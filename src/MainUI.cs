@@ -253,7 +253,7 @@ public class MainUI : MonoBehaviour
         defend_txt.text = core.defend.ToString();
         // TimeSpan formatting shows 3600 as "01:00:00", and past a day 90000 shows as
         // "1.01:00:00".
-        dpTime_txt.text = string.Format("剩余时间：{0}", System.TimeSpan.FromSeconds((double)core.autoGuaji.doubleSpeed_time));
+        dpTime_txt.text = string.Format("剩余时间：{0}", System.TimeSpan.FromSeconds(core.autoGuaji.doubleSpeed_time));
         dpTime_txt.text = Util.toLanuage(dpTime_txt.text);
         // guanka indexes sheet3 directly, from zero, unlike the 1-based levels and skill indexes.
         guanka_txt.text = string.Format("当前关卡：{0}",Excel.sheet3.instanse.datas[core.guanka].col_2);

@@ -36,7 +36,6 @@ public class Mission  {
 	}
 	public static System.Collections.Generic.List<Mission> getMissions(string key="")
 	{
-		Core core= GameObject.FindObjectOfType<Core> ();
 		var indexs = DORVONIX.Util.arrayTolist<int> (DORVONIX.Util.stringArrayToIntArray (PlayerPrefs.GetString(key + "missionindexs","")));
 		var nums=  DORVONIX.Util.arrayTolist<int> (DORVONIX.Util.stringArrayToIntArray (PlayerPrefs.GetString(key + "missionnums","")));
 		System.Collections.Generic.List<Mission> missions = new System.Collections.Generic.List<Mission> ();

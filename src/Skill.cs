@@ -43,7 +43,6 @@ public class Skill  {
 	}
 	public static System.Collections.Generic.List<Skill> getSkills(string key="")
 	{
-		Core core= GameObject.FindObjectOfType<Core> ();
 		var indexs = DORVONIX.Util.arrayTolist<int> (DORVONIX.Util.stringArrayToIntArray (PlayerPrefs.GetString(key + "skillindexs","")));
 		var levels =  DORVONIX.Util.arrayTolist<int> (DORVONIX.Util.stringArrayToIntArray (PlayerPrefs.GetString(key + "skilllevels","")));
 		var exp=  DORVONIX.Util.arrayTolist<int> (DORVONIX.Util.stringArrayToIntArray (PlayerPrefs.GetString(key + "skillexps","")));

@@ -32,7 +32,7 @@ namespace DORVONIX
             // Example: a 1920x1080 screen gives 1.778 and the 960x640 design gives 1.5, so the
             // scale becomes about 1.185.
             swsh = Screen.width * 1f / Screen.height;
-            gwgh = (gameWidth * 1f) / (gameHeight * 1f);
+            gwgh = gameWidth / gameHeight;
         }
 
         // Update is called once per frame

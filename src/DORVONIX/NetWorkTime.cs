@@ -33,7 +33,7 @@ namespace DORVONIX
         public UnityEvent onTimer;
         public UnityEvent onDisconnect;
         [HideInInspector]
-        public System.DateTime time = new System.DateTime(1970, 1, 1);
+        public System.DateTime time = T1970;
         public static bool isconnect;
         public static string timeUrl = "203.0.113.10/time.txt";
         public bool debugMode;
@@ -43,7 +43,7 @@ namespace DORVONIX
             get
             {
                 // The 1970 default serves as the not-yet-received marker.
-                return time != new System.DateTime(1970, 1, 1);
+                return time != T1970;
             }
         }
 

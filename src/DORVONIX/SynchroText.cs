@@ -63,7 +63,7 @@ namespace DORVONIX
         {
             // Truncates toward zero: "2" over "3" shows 66%. Both labels must parse as floats, or
             // this throws.
-            text.text = $"{(int)((float.Parse(target.text) * 1) / float.Parse(target2.text) * 100)}%";
+            text.text = $"{(int)(float.Parse(target.text) / float.Parse(target2.text) * 100)}%";
         }
     }
 }
