@@ -1,4 +1,4 @@
-// Gameplay on the main screen (jobs J2-J10) and the rules they rest on: attributes and level-ups, stage progress,
+// Gameplay on the main screen and the rules they rest on: attributes and level-ups, stage progress,
 // skills and their formulas, and the error paths. Every action goes through the real buttons.
 using System;
 using System.Collections.Generic;
@@ -34,7 +34,7 @@ public class GameplayTest : GameTest
     }
 
     [Fact]
-    public void J2_status_panel_shows_attributes_stage_coins_boost_skills_and_the_enemy_only_in_battle()
+    public void Status_panel_shows_attributes_stage_coins_boost_skills_and_the_enemy_only_in_battle()
     {
         StartAt(1);
         core.zhili_level = 3;
@@ -64,7 +64,7 @@ public class GameplayTest : GameTest
     }
 
     [Fact]
-    public void J3_explore_finds_nothing_bonus_coins_or_a_battle_and_counts()
+    public void Explore_finds_nothing_bonus_coins_or_a_battle_and_counts()
     {
         StartAt(2);
         core.zhili_level = 3;
@@ -82,7 +82,7 @@ public class GameplayTest : GameTest
     }
 
     [Fact]
-    public void J4_blows_go_both_ways_a_second_apart_give_exp_and_a_win_drops_and_counts_kills()
+    public void Blows_go_both_ways_a_second_apart_give_exp_and_a_win_drops_and_counts_kills()
     {
         StartAt(2);
         Explore(1); // 黄巾贼军 (300 troops, attack 25, defence 5), found first
@@ -109,7 +109,7 @@ public class GameplayTest : GameTest
     }
 
     [Fact]
-    public void J5_flee_ends_the_battle_but_not_during_the_enemy_blow()
+    public void Flee_ends_the_battle_but_not_during_the_enemy_blow()
     {
         StartGame();
         Explore(1); // 暴民军, found first
@@ -126,7 +126,7 @@ public class GameplayTest : GameTest
     }
 
     [Fact]
-    public void J6_rest_restores_a_tenth_at_least_one_up_to_the_totals()
+    public void Rest_restores_a_tenth_at_least_one_up_to_the_totals()
     {
         StartGame();
         core.bingli = 50;
@@ -144,7 +144,7 @@ public class GameplayTest : GameTest
     }
 
     [Fact]
-    public void J7_stage_buttons_move_within_the_stages_reached()
+    public void Stage_buttons_move_within_the_stages_reached()
     {
         StartGame();
         core.maxguanka = 2;
@@ -159,7 +159,7 @@ public class GameplayTest : GameTest
     }
 
     [Fact]
-    public void J8_auto_play_explores_fights_and_rests_by_itself_with_manual_buttons_locked()
+    public void Auto_play_explores_fights_and_rests_by_itself_with_manual_buttons_locked()
     {
         StartGame();
         string[] manual = { "tansuo_btn", "xiuxi_btn", "upguanka_btn", "downguanka_btn", "difang_object/attack_btn", "difang_object/taopao_btn" };
@@ -182,7 +182,7 @@ public class GameplayTest : GameTest
     }
 
     [Fact]
-    public void J9_boost_spends_ten_fruits_for_an_hour_of_speed_0_4_counted_down_each_tick()
+    public void Boost_spends_ten_fruits_for_an_hour_of_speed_0_4_counted_down_each_tick()
     {
         StartGame();
         Wait(1); // the clock has ticked: the switch shows its resting state
@@ -210,7 +210,7 @@ public class GameplayTest : GameTest
     }
 
     [Fact]
-    public void J10_skills_cost_strategy_give_exp_and_hit_and_the_拒马_passive_strikes_back_at_cavalry()
+    public void Skills_cost_strategy_give_exp_and_hit_and_the_拒马_passive_strikes_back_at_cavalry()
     {
         StartAt(2);
         core.addSkill(1);

@@ -6,7 +6,7 @@ using Xunit;
 public class LoadingTest : GameTest
 {
     [Fact]
-    public void J1_loading_counts_to_100_fills_the_bar_and_opens_the_game()
+    public void Loading_counts_to_100_fills_the_bar_and_opens_the_game()
     {
         Engine.LoadScene(0);
         Wait(1);

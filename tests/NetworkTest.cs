@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J18-J28: account, cloud save, mails, admin, server messages, ranking, network time, test mode, disconnect; then their error paths.</summary>
+/// <summary>Account, cloud save, mails, admin, server messages, ranking, network time, test mode, disconnect; then their error paths.</summary>
 public class NetworkTest : GameTest
 {
     const string Sys = "Canvas/system", Manage = Sys + "/manage_obj", Mails = Sys + "/scrollPlane/content", Nick = Sys + "/nickPlane";
@@ -43,7 +43,7 @@ public class NetworkTest : GameTest
     }
 
     [Fact]
-    public void J18_register_mails_a_code_and_creates_the_account()
+    public void Register_mails_a_code_and_creates_the_account()
     {
         StartGame();
         RegisterAccount("net18", "pw18", "net18@qq.com");
@@ -57,7 +57,7 @@ public class NetworkTest : GameTest
     }
 
     [Fact]
-    public void J19_login_hides_the_panel_and_remembers_the_account_but_not_the_password()
+    public void Login_hides_the_panel_and_remembers_the_account_but_not_the_password()
     {
         StartGame();
         RegisterAccount("net19", "pw19", "net19@qq.com");
@@ -77,7 +77,7 @@ public class NetworkTest : GameTest
     }
 
     [Fact]
-    public void J20_nickname_is_asked_when_empty_then_id_and_nickname_show()
+    public void Nickname_is_asked_when_empty_then_id_and_nickname_show()
     {
         StartGame();
         Assert.False(Shown(Nick));
@@ -94,7 +94,7 @@ public class NetworkTest : GameTest
     }
 
     [Fact]
-    public void J21_save_uploaded_on_one_device_downloads_on_another()
+    public void Save_uploaded_on_one_device_downloads_on_another()
     {
         StartGame();
         SignIn("net21");
@@ -114,7 +114,7 @@ public class NetworkTest : GameTest
     }
 
     [Fact]
-    public void J22_mails_are_listed_and_ok_applies_the_recharge_and_removes_the_mail()
+    public void Mails_are_listed_and_ok_applies_the_recharge_and_removes_the_mail()
     {
         StartGame();
         string id = SignIn("net22", admin: true);
@@ -137,7 +137,7 @@ public class NetworkTest : GameTest
     }
 
     [Fact]
-    public void J23_admin_sees_manage_and_test_buttons_looks_up_a_player_and_sends_a_mail()
+    public void Admin_sees_manage_and_test_buttons_looks_up_a_player_and_sends_a_mail()
     {
         StartGame();
         RegisterAccount("admin", "admin", "admin@qq.com");
@@ -164,7 +164,7 @@ public class NetworkTest : GameTest
     }
 
     [Fact]
-    public void J24_server_messages_float_up_and_vanish()
+    public void Server_messages_float_up_and_vanish()
     {
         StartGame();
         SignIn("net24", admin: true);
@@ -179,7 +179,7 @@ public class NetworkTest : GameTest
     }
 
     [Fact]
-    public void J25_ranking_lists_the_rank_file()
+    public void Ranking_lists_the_rank_file()
     {
         StartGame();
         const string list = Sys + "/RankManage/scrollPlane/content";
@@ -193,7 +193,7 @@ public class NetworkTest : GameTest
     }
 
     [Fact]
-    public void J26_network_time_ticks_each_second_inits_once_and_reports_a_lost_server()
+    public void Network_time_ticks_each_second_inits_once_and_reports_a_lost_server()
     {
         var start = new DateTimeOffset(2026, 3, 1, 12, 0, 0, TimeSpan.FromHours(8));
         int offset = 0, inited = 0, ticks = 0, lost = 0;
@@ -218,7 +218,7 @@ public class NetworkTest : GameTest
     }
 
     [Fact]
-    public void J27_test_mode_after_three_taps_twice_and_the_test_buttons()
+    public void Test_mode_after_three_taps_twice_and_the_test_buttons()
     {
         Engine.LoadScene(0);
         for (int i = 0; i < 3; i++) Click("LoadCanvas/key");
@@ -271,7 +271,7 @@ public class NetworkTest : GameTest
     }
 
     [Fact]
-    public void J28_disconnect_resets_the_account_texts_and_buttons_then_logs_in_again()
+    public void Disconnect_resets_the_account_texts_and_buttons_then_logs_in_again()
     {
         StartGame();
         string id = SignIn("net28");

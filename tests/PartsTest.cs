@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J29 (messages and the dialog), J30 (the DORVONIX parts the start does not place) and Util's parsers.</summary>
+/// <summary>Messages and the dialog, the DORVONIX parts the start does not place and Util's parsers.</summary>
 public class PartsTest : GameTest
 {
     static T Part<T>(string name = "part") where T : Component => new GameObject(name).AddComponent<T>();
@@ -23,7 +23,7 @@ public class PartsTest : GameTest
     }
 
     [Fact]
-    public void J29_messages_rise_and_vanish_and_the_dialog_closes_with_ok_or_back()
+    public void Messages_rise_and_vanish_and_the_dialog_closes_with_ok_or_back()
     {
         StartGame();
         var msg = UnityEngine.Object.FindObjectOfType<MSGManage>();
@@ -47,7 +47,7 @@ public class PartsTest : GameTest
     }
 
     [Fact]
-    public void J30_fixed_time_callback_fires_once_a_server_day_after_its_hour()
+    public void Fixed_time_callback_fires_once_a_server_day_after_its_hour()
     {
         int fired = 0;
         Engine.Build(() =>
@@ -81,7 +81,7 @@ public class PartsTest : GameTest
     }
 
     [Fact]
-    public void J30_lifecycle_parts_raise_their_events()
+    public void Lifecycle_parts_raise_their_events()
     {
         var seen = new List<string>();
         OnEvent watch = null;
@@ -125,7 +125,7 @@ public class PartsTest : GameTest
     }
 
     [Fact]
-    public void J30_display_parts_copy_draw_and_fill()
+    public void Display_parts_copy_draw_and_fill()
     {
         Text target = null, target2 = null;
         SynchroText synchro = null;
@@ -179,7 +179,7 @@ public class PartsTest : GameTest
     }
 
     [Fact]
-    public void J30_screen_parts_scale_to_the_screen_and_print()
+    public void Screen_parts_scale_to_the_screen_and_print()
     {
         AutoScale scale = null;
         DebugMatch match = null;
@@ -204,7 +204,7 @@ public class PartsTest : GameTest
     }
 
     [Fact]
-    public void J30_log_pool_wraps_and_ui_control_reads_its_location()
+    public void Log_pool_wraps_and_ui_control_reads_its_location()
     {
         StartGame();
         var log = Find("Canvas/MainUI/textControl").GetComponent<TextControl>();

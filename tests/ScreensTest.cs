@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J11-J17 (bag, skills, shop, missions, ad reward, language, screen switching) and the rules they rest on.</summary>
+/// <summary>Bag, skills, shop, missions, ad reward, language and screen switching and the rules they rest on.</summary>
 public class ScreensTest : GameTest
 {
     const string BagRow = "Canvas/bag/scrollPlane/content/BaiItem(Clone)", SkillRow = "Canvas/skill/scrollPlane/content/SkillItem(Clone)",
@@ -21,7 +21,7 @@ public class ScreensTest : GameTest
     static int Fruits() => core.bags.Where(b => b.index <= 3).Sum(b => b.num);
 
     [Fact]
-    public void J11_bag_uses_a_fruit_learns_a_book_sells_and_equips()
+    public void Bag_uses_a_fruit_learns_a_book_sells_and_equips()
     {
         Play();
         core.wuli = 750;
@@ -72,7 +72,7 @@ public class ScreensTest : GameTest
     }
 
     [Fact]
-    public void J12_skills_screen_equips_to_slots_and_upgrades_with_potential()
+    public void Skills_screen_equips_to_slots_and_upgrades_with_potential()
     {
         Play();
         core.addSkill(1);
@@ -109,7 +109,7 @@ public class ScreensTest : GameTest
     }
 
     [Fact]
-    public void J13_shop_unlocks_with_fruits_sells_items_with_quality_and_opens_slots()
+    public void Shop_unlocks_with_fruits_sells_items_with_quality_and_opens_slots()
     {
         Play();
         core.coin = 100000;
@@ -150,7 +150,7 @@ public class ScreensTest : GameTest
     }
 
     [Fact]
-    public void J14_missions_claim_once_or_double_after_an_ad_and_unlock_a_kept_slot()
+    public void Missions_claim_once_or_double_after_an_ad_and_unlock_a_kept_slot()
     {
         ServerTime(1, 10);
         Play();
@@ -188,7 +188,7 @@ public class ScreensTest : GameTest
     }
 
     [Fact]
-    public void J15_ad_button_plays_a_rewarded_ad_before_the_fruit_and_counts_it()
+    public void Ad_button_plays_a_rewarded_ad_before_the_fruit_and_counts_it()
     {
         Play();
         UnityEngine.Random.InitState(3); // seed 3: the ad gives 7 武力之果
@@ -203,7 +203,7 @@ public class ScreensTest : GameTest
     }
 
     [Fact]
-    public void J16_language_toggle_shows_traditional_labels_and_is_remembered()
+    public void Language_toggle_shows_traditional_labels_and_is_remembered()
     {
         Play();
         Host.Command("toggle " + Lang);
@@ -220,7 +220,7 @@ public class ScreensTest : GameTest
     }
 
     [Fact]
-    public void J17_bottom_buttons_slide_the_chosen_screen_in_and_refill_its_list()
+    public void Bottom_buttons_slide_the_chosen_screen_in_and_refill_its_list()
     {
         Play();
         Show("bag");
